@@ -243,7 +243,7 @@ namespace UnityEngine
     public static class Engine
     {
         public const float dt = 0.02f;
-        public static float time;
+        internal static float time;
         public static string scene;
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         internal static int frame;
