@@ -21,11 +21,15 @@ public class CreditsManager : MonoBehaviour
             Destroy(asource);
         }
 
-        // The 1.1s wait outlasts the 1s fade, so the overlay is fully clear before it is disabled.
+        // The 1.1s wait outlasts the 1s fade, so the overlay is fully clear before it is disabled,
+        // unless a click is fading it back in.
         Fade.GetComponent<Renderer>().material.DOFade(0, 1);
 
         yield return new WaitForSeconds(1.1f);
-        Fade.SetActive(false);
+        if (!hasClicked)
+        {
+            Fade.SetActive(false);
+        }
     }
 
     public void GoToGame()

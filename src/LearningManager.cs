@@ -141,8 +141,8 @@ public class LearningManager : MonoBehaviour
         int safety = 0;
         while (true)
         {
-            // Random tries, not a scan: after WordList.Count misses it gives up and returns 0,
-            // even if 0 was already used.
+            // Random tries first: after WordList.Count misses it takes the first unused id, or 0
+            // once every id is used.
             int current = Random.Range(0, data.WordList.Count);
             if (!RolledNumbers.Contains(current))
             {
@@ -154,7 +154,7 @@ public class LearningManager : MonoBehaviour
             if (safety >= data.WordList.Count)
             {
                 Debug.Log("You should not be here");
-                return 0;
+                return Enumerable.Range(0, data.WordList.Count).FirstOrDefault(i => !RolledNumbers.Contains(i));
             }
         }
     }

@@ -12,9 +12,10 @@ public class TutorialScene : MonoBehaviour
     IEnumerator Start()
     {
         Fade.GetComponent<Renderer>().material.DOFade(0, 1);
-        // Fade is disabled only after its 1 s fade-out ends.
+        // Fade is disabled only after its 1 s fade-out ends, unless a click is fading it back in.
         yield return new WaitForSeconds(1.1f);
-        Fade.SetActive(false);
+        if (!hasClicked)
+            Fade.SetActive(false);
     }
 
     /// <summary>
