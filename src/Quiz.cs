@@ -111,9 +111,9 @@ public class Quiz : MonoBehaviour
         }
     }
 
-    private void InstantiateAtPosition(int pos, int selected)
+    private void InstantiateAtPosition(int pos, int id)
     {
-        var currentWord = data.WordList[selected];
+        var currentWord = data.WordList[id];
 
         GameObject go = Instantiate(currentWord.imageQuiz);
         // Parenting to the slot's parent first and then resetting localScale keeps the prefab's
@@ -126,7 +126,7 @@ public class Quiz : MonoBehaviour
 
         ButtonType type = ButtonType.Wrong;
 
-        if (selected == CorrectOne)
+        if (id == CorrectOne)
         {
             type = ButtonType.Right;
         }
