@@ -10,6 +10,6 @@ public class ScaleUp : MonoBehaviour
     void Start()
     {
         // Grows from zero scale up to the object's placed scale after Delay.
-        transform.DOScale(new Vector3(0f, 0f, 0f), Duration).From().SetDelay(Delay);
+        transform.DOScale(Vector3.zero, Duration).From().SetDelay(Delay);
     }
 }
